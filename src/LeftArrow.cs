@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+    /// <summary>
+    /// While the pointer stays over this arrow the player runs left.
+    /// </summary>
+    public class LeftArrow : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    {
+        public void OnPointerEnter(PointerEventData eventData)
+        {
+            Player.horizontalMove = -1f;
+        }
+
+        public void OnPointerExit(PointerEventData eventData)
+        {
+            Player.horizontalMove = 0f;
+        }
+    }
