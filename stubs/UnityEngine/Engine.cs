@@ -294,7 +294,11 @@ public static class Engine
     {
         var from = body.transform.position;
         body.transform.position = from + delta;
-        var own = colliders.Where(c => c.gameObject == body.gameObject && !c.isTrigger && !body.isKinematic).ToList();
+        if (body.isKinematic)
+        {
+            return false;
+        }
+        var own = colliders.Where(c => c.gameObject == body.gameObject && !c.isTrigger).ToList();
         var hits = colliders.Where(c => c.gameObject != body.gameObject && !c.isTrigger && own.Any(o => o.Overlaps(c.Center, c.Size))).ToList();
         foreach (var c in hits)
         {
