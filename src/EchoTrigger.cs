@@ -52,7 +52,7 @@ using UnityEngine.Serialization;
             if (other.CompareTag("Door"))
             {
                 gameObject.SetActive(false);
-                GameManager.instance.NextLevl();
+                GameManager.instance.NextLevel();
             }
             if (other.CompareTag("Collections")) //接触到收集品
             {

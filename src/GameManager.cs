@@ -27,7 +27,7 @@ using Scene = UnityEngine.SceneManagement.Scene;
 
         }
 
-        public void NextLevl()
+        public void NextLevel()
         {
             int levelUnlocked = PlayerPrefs.GetInt("level",1); //减少一次读取数据
             // Saves the next build index as unlocked only if it is not below the stored value;
