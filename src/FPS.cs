@@ -7,10 +7,10 @@ using UnityEngine.UI;
 
         void Start()
         {
-            InvokeRepeating("SetType", 0.1f, 0.1f); //每0.1秒显示一次FPS     
+            InvokeRepeating("SetText", 0.1f, 0.1f); //每0.1秒显示一次FPS     
         }
 
-        void SetType()
+        void SetText()
         {
             // deltaTime is scaled, so dividing timeScale by it restores real frames per second:
             // 0.5 / 0.0083 ≈ 60 at 60 fps and half speed.
