@@ -13,7 +13,7 @@ using UnityEngine.UI;
         void Update()
         {
             
-            powerbar.fillAmount = (float)Player.PowerTime / (float)Player.PowerMax; //每帧改变体力条的比率，为体力值除以最大上限
+            powerbar.fillAmount = Player.PowerTime / Player.PowerMax; //每帧改变体力条的比率，为体力值除以最大上限
             // Stamina can end slightly below zero after the last drain; the text then keeps its
             // last value.
             if (Player.PowerTime >=0)
